@@ -1,0 +1,4 @@
+public static class TJADSystem {
+
+	public static bool ADOpen = true;
+}
