@@ -56,8 +56,7 @@ public class MainMenuView : View<MainMenuView> {
             soundImage.gameObject.SetActive(false);
         }
 
-        // The label is named bestRound but shows the best score.
-        bestRound.text = GameData.BBTMaxScore.ToString ();
+        bestRound.text = GameData.BBTMaxRound.ToString ();
         coinText.text = GameData.Coin.ToString();
     }
 

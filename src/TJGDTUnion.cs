@@ -42,8 +42,7 @@ public class TJGDTUnion : MonoBehaviour
     #region ADCallBack
     /// <summary>
     /// The Java side calls this by name with '|'-separated fields: ad type, event, then the
-    /// callback key or an error. Interstitial RequestFailed reads its error from p[3] but Banner
-    /// reads it from p[2], and a missing field throws IndexOutOfRangeException.
+    /// callback key or an error.
     /// </summary>
     public void TJGDTUnion_OnADCallBack(string param)
     {
@@ -71,7 +70,7 @@ public class TJGDTUnion : MonoBehaviour
                         Debug.Log("Interstitial RequestSuccess");
                         break;
                     case "RequestFailed":
-                        Debug.Log("TJGDTUnion Interstitial RequestFailed = " + p[3]);
+                        Debug.Log("TJGDTUnion Interstitial RequestFailed = " + p[2]);
                         break;
                     case "OnClose":
                         Debug.Log("Interstitial OnClose");

@@ -62,14 +62,17 @@ public class TJSDK : MonoBehaviour
 
     public static void ShowBanner(bool show)
     {
+        TJAP.ShowBanner(show);
     }
 
     public static void ShowInterstitial(CallBackInfo cbi)
     {
+        TJAP.ShowInsert(cbi);
     }
 
     public static void ShowIncentivized(CallBackInfo cbi)
     {
+        TJAD.IncentAD(cbi);
     }
 
 
