@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -40,6 +41,26 @@ public abstract class SceneTest : IDisposable {
 	// The callback key of the newest Java call of that name, as the Java side would answer with it.
 	protected string KeyOf (string javaCall) {
 		return Regex.Matches (Output, Regex.Escape (javaCall) + @"\((\d+)\)").Last ().Groups[1].Value;
+	}
+
+	// Mode1 from the main menu, with the wall cleared for a known layout.
+	protected static GameControl2 StartEmptyRun () {
+		Start ();
+		Tap ("MainMenuView", "Mode1");
+		GameControl2 game = GameControl2.Instance;
+		foreach (Box2 box in game.boxes.ToArray ()) {
+			box.Remove ();
+		}
+		foreach (Prop prop in game.props.ToArray ()) {
+			Object.Destroy (prop.gameObject);
+		}
+		Engine.Frame ();
+		return game;
+	}
+
+	// Straight up from the launch point.
+	protected static void Shoot () {
+		Engine.Touch (360, 900);
 	}
 
 	protected static void Tap (string view, string method, string arg = null) {
