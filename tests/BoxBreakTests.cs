@@ -43,6 +43,21 @@ public class BoxBreakTests : SceneTest {
 	}
 
 	[Fact]
+	public void ThreeHitsPerBallArePraisedWithTheCombo () {
+		GameControl2 game = StartEmptyRun ();
+		for (int i = 0; i < 3; i++) {
+			game.AddCombo ();
+		}
+		Assert.Equal ("GOOD!", GameObject.Find ("EvaluateTag(Clone)").GetComponent<EvaluateTag> ().text.text);
+		Assert.Equal ("Combo x3", GameObject.Find ("ComboTag(Clone)").GetComponent<ComboTag> ().text.text);
+		Assert.Single (game.GetComponentsInChildren<ComboTag> ());
+		Assert.Contains ("Sound: good1", Output);
+		Engine.Run (1);
+		Assert.Null (GameObject.Find ("EvaluateTag(Clone)"));
+		Assert.Null (GameObject.Find ("ComboTag(Clone)"));
+	}
+
+	[Fact]
 	public void PropsGiveABallAndACoin () {
 		GameControl2 game = StartEmptyRun ();
 		GameData.Coin = 0;

@@ -67,6 +67,8 @@ public class BridgeTests : SceneTest {
 		Assert.Matches (@"TJ4399\.Pay\(6, coins, \d+\)", Output);
 		TJSDK.ShowIncentivized (new CallBackInfo ());
 		Assert.Contains ("TJGDTUnion.ShowInterstitial2(", Output);
+		TJGDTUnion.ShowSplash (null);
+		Assert.Contains ("TJAndroid.GetMetaID(TJGDTUnion_SplashPosID2)", Output);
 		TJSDK.GAEvent ("ZJM_PHB");
 		Assert.Contains ("Umeng.Event ZJM_PHB", Output);
 		Assert.Contains ("TalkingDataGA.OnEvent ZJM_PHB", Output);
