@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 
-		public override string ToString () { return name; }
-
 		public static void Destroy (Object obj) { Destroy (obj, 0); }
 
 		public static void Destroy (Object obj, float t)
@@ -61,7 +59,6 @@ namespace UnityEngine
 			if (inWorld) Engine.objects.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -162,8 +159,6 @@ namespace UnityEngine
 		public Quaternion localRotation;
 
 		public Transform parent { get { return parentTransform; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children[index]; }
 
 		public Vector3 lossyScale {
 			get { return parent == null ? localScale : Vector3.Scale (parent.lossyScale, localScale); }

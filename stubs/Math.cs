@@ -58,7 +58,6 @@ namespace UnityEngine
 		public static Color red { get { return new Color (1, 0, 0); } }
 		public static Color white { get { return new Color (1, 1, 1); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public override string ToString () { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
 	public static class Mathf
