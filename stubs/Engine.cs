@@ -272,7 +272,7 @@ namespace UnityEngine
 		{
 			frame++;
 			foreach (MonoBehaviour b in Behaviours ())
-				if (!b.started && b.awoken && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) {
+				if (!b.started && b.awoken && Live (b)) {
 					b.started = true;
 					Send (b, "Start", null);
 				}
@@ -359,8 +359,10 @@ namespace UnityEngine
 		static void Message (string method)
 		{
 			foreach (MonoBehaviour b in Behaviours ())
-				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send (b, method, null);
+				if (b.started && Live (b)) Send (b, method, null);
 		}
+
+		static bool Live (MonoBehaviour b) { return b.enabled && !b.destroyed && b.gameObject.activeInHierarchy; }
 
 		// The most derived declaration of a message, of any visibility; only MonoBehaviours take messages.
 		static MethodInfo Find (Type type, string name)
@@ -401,10 +403,11 @@ namespace UnityEngine
 
 		internal static void Step (Coroutine co)
 		{
-			if (co.owner == null || co.frame == frame || Time.now + 1e-6 < co.wake) {
-				if (co.owner == null) routines.Remove (co);
+			if (co.owner == null) {
+				routines.Remove (co);
 				return;
 			}
+			if (co.frame == frame || Time.now + 1e-6 < co.wake) return;
 			co.frame = frame;
 			bool more;
 			try {
