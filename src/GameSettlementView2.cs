@@ -46,6 +46,8 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 			t2.Kill ();
 		if (t3 != null)
 			t3.Kill ();
+		if (shareSequence != null)
+			shareSequence.Kill ();
 	}
 
 	void Start(){
@@ -227,6 +229,8 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 		});
 		callback.Add (CallBackManager.ADResult.没有广告.ToString (), () => {
 			TJSDK.ShowMessage ("暂无广告观看，请稍后再试");
+			enabled = true;
+			reviveGO.SetActive (true);
 		});
 		TJAD.IncentAD (callback);
 

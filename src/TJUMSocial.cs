@@ -150,16 +150,17 @@ public class TJUMSocial : MonoBehaviour
     public void OnShareResult(string data)
     {
         Debug.Log("OnShareResult = " + data);
-        // Only onResult runs a callback, looked up by p[1]. Cancel and error only fall through, so
-        // their callbacks are not run here.
+        // The callback is looked up by p[1]. Cancel and error report a failure, as on iOS.
         string[] p = data.Split('|');
         switch (p[0])
         {
             case "onCancel":
                 //分享取消
+                CallBackManager.Get(p[1]).Run(CallBackManager.ShareResult.失败.ToString());
                 break;
             case "onError":
                 //分享失败
+                CallBackManager.Get(p[1]).Run(CallBackManager.ShareResult.失败.ToString());
                 break;
             case "onResult":
                 CallBackManager.Get(p[1]).Run(CallBackManager.ShareResult.成功.ToString()); //分享成功

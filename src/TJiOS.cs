@@ -34,14 +34,15 @@ public static class TJiOS
     /// it.
     /// </summary>
     static Action<bool> ShareCB = null;
+    delegate void ShareResult(bool success);
     [DllImport("__Internal", EntryPoint = "NativeShare")]
-    extern static void NativeShare(string title, string image, string url, Action<bool> cb);
+    extern static void NativeShare(string title, string image, string url, ShareResult cb);
 
     /// <summary>
     /// Native code can only call back into a static method marked for AOT, so this forwards to the
     /// stored delegate.
     /// </summary>
-    [MonoPInvokeCallback(typeof(Action<bool>))]
+    [MonoPInvokeCallback(typeof(ShareResult))]
     static void ShareCallback(bool success)
     {
         if (ShareCB != null)

@@ -79,7 +79,7 @@ public class ViewTransition : MonoBehaviour
 				Instance.fadeTween.Kill ();
 			}
 			Instance.toDo = todo;
-			Instance.canvasGroup.DOFade (1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate (true).OnComplete (() => {
+			Instance.fadeTween = Instance.canvasGroup.DOFade (1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate (true).OnComplete (() => {
 				Instance.CompleteToDo ();
 			});
 		} else {

@@ -78,6 +78,7 @@ public class BridgeTests : SceneTest {
 		Assert.Equal (5, Count ("TJUMSocial.SetShareContent"));
 		Engine.Send ("TJUMSocial", "OnShareResult", "onCancel|" + KeyOf ("TJUMSocial.Share"));
 		Assert.DoesNotContain ("shared", Output);
+		TJUMSocial.Share ("title", "text", "url", share);
 		Engine.Send ("TJUMSocial", "OnShareResult", "onResult|" + KeyOf ("TJUMSocial.Share"));
 		Assert.Contains ("shared", Output);
 	}

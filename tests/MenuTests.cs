@@ -42,6 +42,18 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
+	public void TapsDuringAFadeOpenTheViewOnce () {
+		Start ();
+		for (int i = 0; i < 3; i++) {
+			Engine.Send ("MainMenuView(Clone)", "Shop", null);
+			Engine.Frame ();
+		}
+		Engine.Run (1);
+		Assert.IsType<ShopView> (MyCanvas.Main.CurrentView);
+		Assert.Equal (2, MyCanvas.Main.Histroy.Count);
+	}
+
+	[Fact]
 	public void SoundSwitchIsKeptAndSilencesTheGame () {
 		Start ();
 		MainMenuView menu = (MainMenuView)MyCanvas.Main.CurrentView;

@@ -38,10 +38,12 @@ public class SettlementTests : SceneTest {
 
 	[Fact]
 	public void ReviveAdBombsTheTwoOldestRowsAndPlayGoesOn () {
-		ReachGameOver ();
+		GameSettlementView2 view = ReachGameOver ();
 		Tap ("GameSettlementView2", "Revive");
 		Engine.Send ("TJGDTUnion", "TJGDTUnion_OnADCallBack", "Interstitial|NoAD|" + KeyOf ("TJGDTUnion.ShowInterstitial2"));
 		Assert.Contains ("TJAndroid.ShowMessage(暂无广告观看，请稍后再试)", Output);
+		Assert.True (view.reviveGO.activeSelf);
+		Assert.True (view.enabled);
 		Tap ("GameSettlementView2", "Revive");
 		Engine.Send ("TJGDTUnion", "TJGDTUnion_OnADCallBack", "Interstitial|OnExposure|" + KeyOf ("TJGDTUnion.ShowInterstitial2"));
 		Engine.Frame ();
