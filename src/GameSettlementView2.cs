@@ -26,7 +26,7 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 	public GameObject buttonsGO;
 	public GameObject shareGO;
 
-	Tweener t1, t2, t3;
+	Tweener scoreTween, roundTween, comboTween;
 
 	float waitReviveTime = 5;
 
@@ -40,12 +40,12 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 	public Image soundImage;
 
 	void OnDestroy() {
-		if (t1 != null)
-			t1.Kill ();
-		if (t2 != null)
-			t2.Kill ();
-		if (t3 != null)
-			t3.Kill ();
+		if (scoreTween != null)
+			scoreTween.Kill ();
+		if (roundTween != null)
+			roundTween.Kill ();
+		if (comboTween != null)
+			comboTween.Kill ();
 		if (shareSequence != null)
 			shareSequence.Kill ();
 	}
@@ -64,16 +64,16 @@ public class GameSettlementView2 : View<GameSettlementView2> {
 			GameData.BBTMaxCombo = GameControl2.Combo;
 		}
 
-		int __int = 0;
+		int shownScore = 0;
 		// Each tween counts from 0 to the final value over 1.2 seconds. The label only changes in
 		// OnUpdate, so it stays as laid out until the first tick.
-		t1 = DOTween.To (() => __int, x => __int = x, GameControl2.Score, 1.2f).OnUpdate(()=>{currentScore.text = "" + __int;});
+		scoreTween = DOTween.To (() => shownScore, x => shownScore = x, GameControl2.Score, 1.2f).OnUpdate(()=>{currentScore.text = "" + shownScore;});
 
-		int __int1 = 0;
-		t2 = DOTween.To (() => __int1 , x => __int1 = x, GameControl2.Round, 1.2f).OnUpdate(()=>{currentRound.text = "" + __int1;});
+		int shownRound = 0;
+		roundTween = DOTween.To (() => shownRound , x => shownRound = x, GameControl2.Round, 1.2f).OnUpdate(()=>{currentRound.text = "" + shownRound;});
 
-		int __int3 = 0;
-		t3 = DOTween.To (() => __int3 , x => __int3 = x, GameControl2.Combo, 1.2f).OnUpdate(()=>{currentCombo.text = "" + __int3;});
+		int shownCombo = 0;
+		comboTween = DOTween.To (() => shownCombo , x => shownCombo = x, GameControl2.Combo, 1.2f).OnUpdate(()=>{currentCombo.text = "" + shownCombo;});
 
 		// The timer clip is loaded before the AudioSource is built, because Refresh, called below,
 		// may play it straight away.
