@@ -11,7 +11,7 @@ public class GameControl2 : MonoBehaviour
 	
 	public ShotPointer shotPointer;
 	
-	public UnityEngine.UI.Text ballNumText;
+	public Text ballNumText;
 	
 	public Image flashImage;
 
@@ -34,7 +34,7 @@ public class GameControl2 : MonoBehaviour
 	//游戏难度
 	int difficulty = 0;
 	
-	private UnityEngine.GameObject pointerCenter;
+	private GameObject pointerCenter;
 	private Vector2 onTouchPosition;
 	private bool onTouch;
 	private float shotTime;
@@ -203,7 +203,7 @@ public class GameControl2 : MonoBehaviour
 			shotPointer.gameObject.SetActive(true);
 			shotPointer.transform.localPosition = shotPosition;
 			// Subtracts 90 so a straight-up aim gives 0°.
-			shotPointer.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 90);
+			shotPointer.transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 90);
 			shotPointer.Set((shotPower.magnitude - 6)/3);
 			ShowBallNum();
 			return true;
@@ -490,19 +490,19 @@ public class GameControl2 : MonoBehaviour
 	}
 	public void AddTempBall(Vector3 pos)
 	{
-		var fb = PrefabManager.New("TempBall").GetComponent<TempBall>();
-		fb.transform.SetParent(ballContent, false);
-		fb.transform.localPosition = pos;
-		fb.rb2D.velocity = Vector2.up*3;
+		var tempBall = PrefabManager.New("TempBall").GetComponent<TempBall>();
+		tempBall.transform.SetParent(ballContent, false);
+		tempBall.transform.localPosition = pos;
+		tempBall.rb2D.velocity = Vector2.up*3;
 	}
 
 	public void AddBall(Vector3 pos)
 	{
-		var temp = Ball2.Create();
-		balls.Add(temp);
-		readyBalls.Add(temp);
-		temp.transform.SetParent(ballContent, false);
-		temp.transform.localPosition = pos;
+		var ball = Ball2.Create();
+		balls.Add(ball);
+		readyBalls.Add(ball);
+		ball.transform.SetParent(ballContent, false);
+		ball.transform.localPosition = pos;
 	}
 	
 	/// <summary>
@@ -584,33 +584,33 @@ public class GameControl2 : MonoBehaviour
     private void ManageDifficulty()
     {
         //随机生成需要去掉的个数
-        int random = 0;
+        int removeCount = 0;
         // 60% of rows remove 4-6 slots and 40% remove 1-5, since the int max is exclusive. An
         // empty pick retries once only, so fewer may go. Only boxes fill slots here because
         // SetItems runs afterwards, which is why the Box2 cast holds.
-        if (UnityEngine.Random.Range(0, 10) >= 4)
+        if (Random.Range(0, 10) >= 4)
         {
-            random = UnityEngine.Random.Range(4, 7);
+            removeCount = Random.Range(4, 7);
         }
         else
         {
-            random = UnityEngine.Random.Range(1, 6);
+            removeCount = Random.Range(1, 6);
         }
-        for (int j = 0; j < random; j++)
+        for (int j = 0; j < removeCount; j++)
         {
-            int count = UnityEngine.Random.Range(0, tempRowItems.Length);
-            if (tempRowItems[count] != null)
+            int index = Random.Range(0, tempRowItems.Length);
+            if (tempRowItems[index] != null)
             {
-                ((Box2)(tempRowItems[count])).Remove();
-                tempRowItems[count] = null;
+                ((Box2)tempRowItems[index]).Remove();
+                tempRowItems[index] = null;
             }
             else
             {
-                count = UnityEngine.Random.Range(0, tempRowItems.Length);
-                if (tempRowItems[count] != null)
+                index = Random.Range(0, tempRowItems.Length);
+                if (tempRowItems[index] != null)
                 {
-                    ((Box2)(tempRowItems[count])).Remove();
-                    tempRowItems[count] = null;
+                    ((Box2)tempRowItems[index]).Remove();
+                    tempRowItems[index] = null;
                 }
             }
         }
@@ -618,10 +618,10 @@ public class GameControl2 : MonoBehaviour
     }
 
     public int ReturnUniqueNum(int min, int max) {
-        uniqueNum = UnityEngine.Random.Range(min, max);
+        uniqueNum = Random.Range(min, max);
         while (uniqueNum == usedUpnums[0] || uniqueNum == usedUpnums[1] || uniqueNum == usedUpnums[2])
         {
-            uniqueNum = UnityEngine.Random.Range(min,max);
+            uniqueNum = Random.Range(min,max);
         }
         usedUpnums[position] = uniqueNum;
         ++position; 
@@ -642,7 +642,7 @@ public class GameControl2 : MonoBehaviour
 		// 随机排序		
 		for(int i=0;i<tempList.Count;i++)
 		{
-			int x = UnityEngine.Random.Range(0, tempList.Count);
+			int x = Random.Range(0, tempList.Count);
 			int temp=tempList[i];
 			tempList[i]=tempList[x];
 			tempList[x]=temp;
@@ -653,7 +653,7 @@ public class GameControl2 : MonoBehaviour
         for (int i = diffNum++ % 2; i < tempRowItems.Length; i++)
         {
             // 8 or 9 out of 0-9 is a 20% chance of double HP.
-            if (UnityEngine.Random.Range(0, 10) > 7)
+            if (Random.Range(0, 10) > 7)
             {
                 tempRowItems[i] = AddBox(tempRowBoxesPos[i], passRow*2);
             }
@@ -691,15 +691,15 @@ public class GameControl2 : MonoBehaviour
 	/// </summary>
 	public Prop AddProp(int pos, Prop.PropType pt)
 	{
-		Prop box = Prop.Create(pt);
-		box.transform.SetParent(boxContent, false);
+		Prop prop = Prop.Create(pt);
+		prop.transform.SetParent(boxContent, false);
 		// Column pos 0..6 maps to x = 100*(3-pos), so +300..-300. Rows spawn at y =
 		// 100*(4+passRow), and AddLineBox lowers boxContent 100 per row, so every new row lands at
 		// the same height relative to boxContent's starting position.
-		box.transform.localPosition = (Vector3.up * 100) * (4 + passRow) + Vector3.right * 100 * (3 - pos);
-		box.height = passRow;
-		box.width = pos;
-		return box;
+		prop.transform.localPosition = (Vector3.up * 100) * (4 + passRow) + Vector3.right * 100 * (3 - pos);
+		prop.height = passRow;
+		prop.width = pos;
+		return prop;
 	}  
 	
 	/// <summary>
