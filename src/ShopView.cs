@@ -17,7 +17,7 @@ public class ShopView : View<ShopView> {
     public GameObject adGO;
     public GameObject skinGO;
 
-	DG.Tweening.Tween coinTween;
+	Tween coinTween;
 
 	void OnDestroy(){
 		base.OnDestroy ();
