@@ -156,8 +156,6 @@ public class TJUMSocial : MonoBehaviour
         {
             case "onCancel":
                 //分享取消
-                CallBackManager.Get(p[1]).Run(CallBackManager.ShareResult.失败.ToString());
-                break;
             case "onError":
                 //分享失败
                 CallBackManager.Get(p[1]).Run(CallBackManager.ShareResult.失败.ToString());
